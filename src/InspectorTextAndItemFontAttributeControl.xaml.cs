@@ -1,4 +1,3 @@
-using Braveren.AppFramework.WPF.Primitives.Buttons;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -100,6 +100,8 @@ namespace Braveren.AppFramework.WPF
 
 		public static void OnBagChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
+			// InspectorFrame.xaml binds the items to the DataContext's ValuePropertyList.
+			((InspectorTreeViewBase)d).DataContext = e.NewValue;
 		}
 	}
 
