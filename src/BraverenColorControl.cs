@@ -7,7 +7,8 @@ namespace Braveren.AppFramework.WPF
 {
     /// <summary>
     /// A colour swatch: it shows CurrentColor, and a click opens the Windows Forms colour dialog to
-    /// pick a new one.
+    /// pick a new one. PropertyChanged reports only a picked colour, so a colour bound in from the
+    /// model is not written back to it.
     /// </summary>
     public class BraverenColorControl : ButtonBase, INotifyPropertyChanged
     {
@@ -19,20 +20,11 @@ namespace Braveren.AppFramework.WPF
         public event PropertyChangedEventHandler PropertyChanged;
 
         public static readonly DependencyProperty CurrentColorProperty =
-            DependencyProperty.Register("CurrentColor", typeof(Color), typeof(BraverenColorControl), new PropertyMetadata(Colors.Black, OnCurrentColorChanged));
+            DependencyProperty.Register("CurrentColor", typeof(Color), typeof(BraverenColorControl), new PropertyMetadata(Colors.Black));
         public Color CurrentColor
         {
             get { return (Color)GetValue(CurrentColorProperty); }
             set { SetValue(CurrentColorProperty, value); }
-        }
-
-        private static void OnCurrentColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            BraverenColorControl control = (BraverenColorControl)d;
-            if (control.PropertyChanged != null)
-            {
-                control.PropertyChanged(control, new PropertyChangedEventArgs("CurrentColor"));
-            }
         }
 
         protected override void OnClick()
@@ -46,6 +38,10 @@ namespace Braveren.AppFramework.WPF
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     CurrentColor = Color.FromArgb(dialog.Color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B);
+                    if (PropertyChanged != null)
+                    {
+                        PropertyChanged(this, new PropertyChangedEventArgs("CurrentColor"));
+                    }
                 }
             }
         }

@@ -436,7 +436,7 @@ namespace Braveren.AppFramework.WPF
                 IDataObject data = e.DataObject;
                 if(data != null)
                 {
-                    _DragHandleSelfID = Guid.Empty;
+                    _DragHandleSelfID = Guid.NewGuid();
                     data.SetData(_DragHandleSelfFormatString, _DragHandleSelfID);
                 }
             }
