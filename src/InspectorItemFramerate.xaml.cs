@@ -106,7 +106,7 @@ namespace Braveren.AppFramework.WPF
 
       if (null != pf)
       {
-        SelectedIndex = items.IndexOf(pf);
+        SelectedIndex = ((ListCollectionView)CollectionViewSource.GetDefaultView(items)).IndexOf(pf);
       }
       else
       {

@@ -130,6 +130,8 @@ namespace Braveren.AppFramework.WPF
 			if (str == null)
 				return;
 
+			// Clearing the entries below must not write them back through the old binding.
+			this.inAttachDataContext = true;
             this.textBox.ShowNewEntryString = false;
             this.textBox.NewEntryString = str.NewEntryText;
 
@@ -142,6 +144,7 @@ namespace Braveren.AppFramework.WPF
 			// Once the binding is cleared, later StringList writes no longer reach the old
 			// property.
 			BindingOperations.ClearBinding(this, InspectorItemMultiEntryString.StringListProperty);
+			this.inAttachDataContext = false;
 		}
 
 

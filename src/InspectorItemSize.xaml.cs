@@ -276,7 +276,7 @@ namespace Braveren.AppFramework.WPF
             {
                 // Setting the index runs OnSelectedIndexChanged, which may overwrite Size with the
                 // preset value.
-                this.SelectedIndex = newPresets.IndexOf(prop);
+                this.SelectedIndex = ((ListCollectionView)CollectionViewSource.GetDefaultView(newPresets)).IndexOf(prop);
             }
             else
             {

@@ -16,6 +16,7 @@ namespace Braveren.AppFramework.WPF
 		/// </summary>
 		public InspectorTreeViewBase()
 		{
+			this.RegisterViews = new InspectorRegisterViewList();
 		}
 
 		/// <summary>
@@ -23,8 +24,6 @@ namespace Braveren.AppFramework.WPF
 		/// </summary>
 		public InspectorRegisterViewList RegisterViews
 		{
-			// The default metadata holds a single list instance, so every inspector that never
-			// sets RegisterViews returns that same shared list.
 			get
 			{
 				return (InspectorRegisterViewList)GetValue(RegisterViewProperty);

@@ -308,6 +308,8 @@ namespace Braveren.AppFramework.WPF
 					tmp = str[i] + tmp;
 				}
 			}
+			if (tmp.Trim() != "") number++;		// The first entry has no separator before it
+			if (CurrentItem() != "") number--;	// and the current entry is not one before the caret
 			return number;
 		}
 
@@ -513,7 +515,8 @@ namespace Braveren.AppFramework.WPF
 			{
 				TextPointer newCaretPos = ((Document.Blocks.FirstBlock as Paragraph).Inlines.FirstInline.ContentStart);
 				newCaretPos = newCaretPos.GetPositionAtOffset(offset, LogicalDirection.Forward);
-				CaretPosition = newCaretPos;
+				// A shorter new entry leaves the old offset past the end of the document.
+				CaretPosition = newCaretPos ?? Document.ContentEnd;
 			}
 			// Does nothing when the placeholder already shows, so the restored caret stays put.
 			ShowNewEntryString = true;

@@ -17,6 +17,12 @@ namespace Braveren.AppFramework.WPF
       FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SettingsExpandableControl), new FrameworkPropertyMetadata(typeof(SettingsExpandableControl)));
     }
 
+    public SettingsExpandableControl()
+    {
+      this.RegisterViews = new InspectorRegisterViewList();
+      this.RegisterContainers = new InspectorRegisterContainerList();
+    }
+
     private FrameworkElement _expandSite;
 
     public override void OnApplyTemplate()
@@ -24,16 +30,13 @@ namespace Braveren.AppFramework.WPF
       // The base call must run first so the template parts exist before this control uses them.
       base.OnApplyTemplate();
 
-      // Attach to EditTextChanged event
+      // Attach to EditTextChanged event, once however often the template is applied
+      this.RemoveHandler(EditTextControl.EditTextChangedEvent, new EditTextChangedEventHandler(OnEditTextChanged));
       this.AddHandler(EditTextControl.EditTextChangedEvent, new EditTextChangedEventHandler(OnEditTextChanged));
     }
 
     #region inspector dependency property
 
-    /// <summary>
-    /// These default list instances live in the metadata and are shared by every control that does
-    /// not set its own list.
-    /// </summary>
     public static readonly DependencyProperty RegisterViewsProperty =
        DependencyProperty.Register("RegisterViews", typeof(InspectorRegisterViewList), typeof(SettingsExpandableControl), new UIPropertyMetadata(new InspectorRegisterViewList()));
     public static readonly DependencyProperty RegisterContainersProperty =

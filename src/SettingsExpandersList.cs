@@ -18,10 +18,6 @@ namespace Braveren.AppFramework.WPF
     /// </summary>
     public class SettingsExpandersList : ItemsControl, IRegisterViews
     {
-		/// <summary>
-		/// The default list object in this metadata is one instance, shared by every
-		/// SettingsExpandersList that does not assign its own.
-		/// </summary>
 		public static readonly DependencyProperty RegisterViewsProperty =
 						DependencyProperty.Register("RegisterViews", typeof(InspectorRegisterViewList), typeof(SettingsExpandersList), 
 		new UIPropertyMetadata(new InspectorRegisterViewList()));
@@ -64,6 +60,9 @@ namespace Braveren.AppFramework.WPF
 
         public SettingsExpandersList()
         {
+            RegisterViews = new InspectorRegisterViewList();
+            RegisterContainers = new InspectorRegisterContainerList();
+
             _DragManager = new DragManager(this);
             _DragManager.CanDrag += OnCanDragCore;
             _DragManager.BeginDrag += OnBeginDrag;

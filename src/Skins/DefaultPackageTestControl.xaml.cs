@@ -36,6 +36,8 @@ namespace Braveren.AppFramework.WPF.Skins
             // 100, it reaches 100 after 50 ticks (about 5 s) and restarts at Minimum.
             omTimer2.Interval = 100.0;
             omTimer2.Enabled = true;
+            this.Loaded += delegate { omTimer2.Start(); };
+            this.Unloaded += delegate { omTimer2.Stop(); };
 
             // create a skin bag
             _bag1.AddProperty(new ValuePropertyLabel("Label", "Label"));
