@@ -64,7 +64,7 @@ namespace Braveren.AppFramework.WPF.Skins
         // InitializeComponent loads the dictionary's XAML; without it the "Info" and
         // "InspectorRegisterViewList" entries below are not present.
         var mi = type.GetMethod("InitializeComponent");
-        var res = mi.Invoke(dictionary, null);
+        mi.Invoke(dictionary, null);
 
         // The dictionary XAML must define these two keys with these types, or the casts fail.
         PackageInfo info = (PackageInfo)dictionary["Info"];
