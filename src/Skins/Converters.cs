@@ -33,13 +33,10 @@ namespace Braveren.AppFramework.WPF.Skins
         public object Convert(object value, Type targetType,
                               object parameter, System.Globalization.CultureInfo culture)
         {
-            double value1 = (double)value;
-
-            double value2 = 48;
-
+            double percent = (double)value;
 
             // Values up to and including 48, and NaN, give white. Only values above 48 give black.
-            if (!(value1 > value2)) return "white";
+            if (!(percent > 48)) return "white";
             else
                 return "black";
         }
