@@ -12,7 +12,7 @@ namespace Braveren.AppFramework.WPF
         {
             InitializeComponent();
 
-            Loaded += new RoutedEventHandler(InspectorItemList_Loaded);
+            Loaded += new RoutedEventHandler(InspectorItemBool_Loaded);
         }
 
         protected override void OnKeyDown(System.Windows.Input.KeyEventArgs e)
@@ -25,7 +25,7 @@ namespace Braveren.AppFramework.WPF
         /// Checks every visual ancestor. The tooltip is attached only when the control is hosted
         /// under an element named SettingsPanel, once for each such ancestor.
         /// </summary>
-        private void InspectorItemList_Loaded(object sender, RoutedEventArgs e)
+        private void InspectorItemBool_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {

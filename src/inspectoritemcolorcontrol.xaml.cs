@@ -17,10 +17,10 @@ namespace Braveren.AppFramework.WPF
       // The handler is attached once, in the constructor, so only CurrentColor changes picked from
       // the embedded color control reach the data context.
       ColorControl.PropertyChanged += new PropertyChangedEventHandler(OnColorChanged);
-      Loaded += new RoutedEventHandler(InspectorItemList_Loaded);
+      Loaded += new RoutedEventHandler(InspectorColorControl_Loaded);
     }
 
-    private void InspectorItemList_Loaded(object sender, RoutedEventArgs e)
+    private void InspectorColorControl_Loaded(object sender, RoutedEventArgs e)
     {
       try
       {
