@@ -322,13 +322,13 @@ namespace Braveren.AppFramework.WPF
                 // The press is resolved to its header button and the owning item. A press that
                 // resolves to no item leaves the event unhandled.
                 AccordionButton button = VisualTree.FindAncestorOrSelf(e.MouseButtonEventArgs.OriginalSource as DependencyObject, typeof(AccordionButton), typeof(AccordionItem)) as AccordionButton;
-                AccordionItem menuItem = VisualTree.FindAssignableParent<AccordionItem>(button, true);
-                if (menuItem == null)
+                AccordionItem accordionItem = VisualTree.FindAssignableParent<AccordionItem>(button, true);
+                if (accordionItem == null)
                 {
                     return;
                 }
 
-                e.RelatedSource = menuItem;
+                e.RelatedSource = accordionItem;
                 OnCanDrag(this, e);
             }
         }
@@ -357,16 +357,16 @@ namespace Braveren.AppFramework.WPF
             if (isDHSource || isDHItemImage)
             {
                 List<UIElement> list = new List<UIElement>();
-                AccordionItem menuItem = e.RelatedSource as AccordionItem;
-                if (menuItem != null)
+                AccordionItem accordionItem = e.RelatedSource as AccordionItem;
+                if (accordionItem != null)
                 {
                     if(isDHSource)
                     {
-                        list.Add(menuItem);
+                        list.Add(accordionItem);
                     }
                     else if(isDHItemImage)
                     {
-                        ContentPresenter contentPresenter = VisualTree.FindAssignableChild<ContentPresenter>(menuItem);
+                        ContentPresenter contentPresenter = VisualTree.FindAssignableChild<ContentPresenter>(accordionItem);
                         if (contentPresenter != null)
                         {
                             int count = VisualTreeHelper.GetChildrenCount(contentPresenter);
@@ -404,10 +404,10 @@ namespace Braveren.AppFramework.WPF
                 // is stored under DragDataFormat, and DragHandleSelfDropped reads it back as an
                 // IList.
                 ObservableCollection<object> list = new ObservableCollection<object>();
-                AccordionItem menuItem = e.RelatedSource as AccordionItem;
-                if (menuItem != null)
+                AccordionItem accordionItem = e.RelatedSource as AccordionItem;
+                if (accordionItem != null)
                 {
-                    list.Add(ItemContainerGenerator.ItemFromContainer(menuItem));
+                    list.Add(ItemContainerGenerator.ItemFromContainer(accordionItem));
                 }
                 e.DataObject = new DataObject(_DragDataFormat, list);
             }
@@ -452,14 +452,14 @@ namespace Braveren.AppFramework.WPF
 
         void OnNoDrag(object sender, DraggingEventArgs e)
         {
-            AccordionItem menuItem = e.RelatedSource as AccordionItem;
-            if (menuItem != null && Keyboard.Modifiers == ModifierKeys.None)
+            AccordionItem accordionItem = e.RelatedSource as AccordionItem;
+            if (accordionItem != null && Keyboard.Modifiers == ModifierKeys.None)
             {
                 // Clearing first makes the assignment a real change, even when the clicked section
                 // was already selected. This runs only for plain clicks that did not become a
                 // drag.
                 SelectedItem = null;
-                SelectedItem = ItemContainerGenerator.ItemFromContainer(menuItem);
+                SelectedItem = ItemContainerGenerator.ItemFromContainer(accordionItem);
             }
         }
         #endregion
@@ -611,8 +611,8 @@ namespace Braveren.AppFramework.WPF
             {
                 return DropFlags.DFOnTarget;
             }
-            AccordionItem menuItem = e.RelatedTarget as AccordionItem;
-            if (menuItem == null)
+            AccordionItem accordionItem = e.RelatedTarget as AccordionItem;
+            if (accordionItem == null)
             {
                 return DropFlags.DFNone;
             }
@@ -622,7 +622,7 @@ namespace Braveren.AppFramework.WPF
             bool isLeft = (allowDropFlags & DropFlags.DFLeft) != DropFlags.DFNone;
             bool isRight = (allowDropFlags & DropFlags.DFRight) != DropFlags.DFNone;
 
-            Size size = menuItem.RenderSize;
+            Size size = accordionItem.RenderSize;
             Rect rect = new Rect(size);
             double xoffset = size.Width / 3;
             double yoffset = size.Height / 3;
@@ -646,7 +646,7 @@ namespace Braveren.AppFramework.WPF
                 rect.Height -= yoffset;
             }
 
-            Point pt = e.DragEventArgs.GetPosition(menuItem);
+            Point pt = e.DragEventArgs.GetPosition(accordionItem);
             if (isOnTarget && rect.Contains(pt))
             {
                 return DropFlags.DFOnTarget;
