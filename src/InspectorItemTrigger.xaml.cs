@@ -14,12 +14,12 @@ namespace Braveren.AppFramework.WPF
         }
 
 		/// <summary>
-		/// Expects a ValuePropertyTrigger as DataContext; otherwise controlerBind is null.
+		/// Expects a ValuePropertyTrigger as DataContext; otherwise the trigger is null.
 		/// </summary>
 		private void OnClick(object sender, RoutedEventArgs e)
 		{
-			ValuePropertyTrigger controlerBind = this.DataContext as ValuePropertyTrigger;
-			controlerBind.Trigger();
+			ValuePropertyTrigger trigger = this.DataContext as ValuePropertyTrigger;
+			trigger.Trigger();
 		}
 
     }
